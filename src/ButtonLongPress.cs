@@ -45,9 +45,15 @@ public class ButtonLongPress : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        // held stays true after release, so the fill keeps growing until the pointer exits or a
-        // long press fires. onClick is never raised here.
+        // A release before the long press fired is a click; after a long press or leaving, held is
+        // already false and nothing more happens.
         CancelInvoke("OnLongPress");
+        if (held)
+        {
+            held = false;
+            icon.fillAmount = 1;
+            onClick.Invoke();
+        }
     }
 
     private void OnLongPress()
@@ -62,8 +68,8 @@ public class ButtonLongPress : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         if (held)
         {
             float f = (Time.time - startClick);
-            // Raw seconds held, so the fill reaches 1 after one second whatever holdTime is.
-            icon.fillAmount = f;
+            // The share of holdTime held, so the fill reaches 1 as the long press fires.
+            icon.fillAmount = f / holdTime;
         }
     }
 }

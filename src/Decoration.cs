@@ -66,11 +66,3 @@ public enum SPRITE_BULLE
 	BULLE_NONE,  // SPRITE, not associated to bullIndex
 	OK,
 }
-
-public enum STATE
-{
-	ACTIONS = 0,
-	CANDY,
-	CONSUMABLES,
-	INVALID
-}

@@ -142,10 +142,10 @@ public class Fish : MonoBehaviour
     private void Shrink()
     {
         lifeCycleTimer += Time.deltaTime;
-        // Shrinks from the scale it had at Init, not from targetScale, so the fish can jump
-        // between sizes as it switches from growing to shrinking.
+        // Shrinks from targetScale, the size it grew to, so there is no jump in size as it switches
+        // from swimming to shrinking.
         float scaleFactor = 1 - lifeCycleTimer / fishSettings.timeToDisappear;
-        transform.localScale = initialScale * scaleFactor;
+        transform.localScale = targetScale * scaleFactor;
         if (lifeCycleTimer >= fishSettings.timeToDisappear)
         {
             lifeCycleTimer = 0f;
@@ -166,9 +166,9 @@ public class Fish : MonoBehaviour
         {
             InitJump();
         }
-        // Runs even when a jump just started, so an expired swim time can change the state
-        // straight to SHRINKING and skip the jump.
-        if (lifeCycleTimer >= swimTime)
+        // Skipped when a jump just started: the jump is finished first, and EndJump moves on to
+        // SHRINKING.
+        else if (lifeCycleTimer >= swimTime)
         {
             lifeCycleTimer = 0f;
             currentState = FishState.SHRINKING;

@@ -56,18 +56,21 @@ public class MenuBar : MonoBehaviour
             actionsSub.gameObject.SetActive(true);
             itemsSub.gameObject.SetActive(false);
 
-            // These buttons are only switched off here, never switched back on, so after sleeping
-            // they stay hidden until something else reactivates them.
+            // A sleeping cat shows the alarm instead of food, candy and consumables; awake, the
+            // reverse.
             if (rabbitModel.State == CAT_STATE.SLEEP)
             {
                 candyButton.SetActive(false);
                 consumablesButton.SetActive(false);
                 foodButton.SetActive(false);
-                candyButton.SetActive(false);
+                alarmButton.SetActive(true);
 
             }
             else
             {
+                candyButton.SetActive(true);
+                consumablesButton.SetActive(true);
+                foodButton.SetActive(true);
                 alarmButton.SetActive(false);
             }
 
@@ -97,7 +100,8 @@ public class MenuBar : MonoBehaviour
 
     public void SelectCandy()
     {
-
+        State = STATE.CANDY;
+        Refresh();
     }
 
     public void SelectConsumable()
@@ -106,6 +110,8 @@ public class MenuBar : MonoBehaviour
 
     public void OnClickFood()
     {
+        State = STATE.FOOD;
+        Refresh();
     }
 
     public void OnClickFoodLongPress()

@@ -660,8 +660,9 @@ public class ZOColor
         _L = (2 - _s) * _v;
         _S = _s * _v;
 
-        // Lightness 0 is black, so saturation is set to 0 instead of dividing by zero.
-        if (_L > 0)
+        // Lightness 0 is black and 1 is white, so saturation is set to 0 instead of dividing by
+        // zero.
+        if (_L > 0 && _L < 2)
             _S /= (_L <= 1) ? _L : 2 - _L;
         else
             _S = 0;
@@ -685,9 +686,10 @@ public class ZOColor
 
     public bool IsClose(ZOColor color)
     {
-        // Fixed tolerances on raw HSV differences. Hue is not wrapped, so h 0.95 and h 0.05 (both
-        // reddish) differ by 0.9 and never count as close.
-        if (Mathf.Abs(h - color.h) < 0.3f
+        // Fixed tolerances on HSV differences. Hue wraps around the wheel, so h 0.95 and h 0.05
+        // (both reddish) differ by 0.1.
+        float hueDifference = Mathf.Abs(h - color.h);
+        if (Mathf.Min(hueDifference, 1 - hueDifference) < 0.3f
         && Mathf.Abs(s - color.s) < 0.2f
         && Mathf.Abs(v - color.v) < 0.2f)
             return true;
