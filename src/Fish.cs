@@ -50,8 +50,8 @@ public class Fish : MonoBehaviour
         float randomScale = Random.Range(fishSettings.minScaleFactor, fishSettings.maxScaleFactor);
         targetScale = new Vector3(randomScale, randomScale, randomScale);
         // Weight scales linearly with size; a scale midway between the min and max factors gives
-        // the mid weight. Equal min and max factors divide by zero.
-        Weight = Mathf.RoundToInt(Mathf.Lerp(fishSettings.minWeight, fishSettings.maxWeight, (randomScale - fishSettings.minScaleFactor) / (fishSettings.maxScaleFactor - fishSettings.minScaleFactor)));
+        // the mid weight. Equal min and max factors give the min weight.
+        Weight = Mathf.RoundToInt(Mathf.Lerp(fishSettings.minWeight, fishSettings.maxWeight, Mathf.InverseLerp(fishSettings.minScaleFactor, fishSettings.maxScaleFactor, randomScale)));
 
         fishCollider.enabled = false;
         initialScale = transform.localScale;

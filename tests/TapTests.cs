@@ -22,6 +22,18 @@ public class TapTests : SceneTest
         Assert.Equal(new[] { "Enemy2", "Enemy3" }, Enemies);
     }
 
+    [Fact]
+    public void TapInACameraOnTheRightHalfOfTheScreenHitsTheEnemyUnderIt()
+    {
+        Camera camera = Camera.main;
+        camera.pixelRect = new Rect(400, 0, 400, 600);
+
+        Vector3 enemy1 = camera.WorldToScreenPoint(new Vector3(-3, 0, 0));
+        Program.Tap(enemy1, enemy1);
+
+        Assert.Equal(new[] { "Enemy2", "Enemy3" }, Enemies);
+    }
+
     [Theory]
     [InlineData(220, 300, 270, 300, false)] // dragged 50 px, past 5% of the screen
     [InlineData(400, 500, 400, 500, false)] // empty space

@@ -67,11 +67,9 @@ namespace Game
                 return;
             }
 
-            // The pixel rect's offset is subtracted so taps inside a camera that fills only part
-            // of the screen map to that camera's viewport.
-            Rect pixelRect = _cam.pixelRect;
-            Vector2 localPos = screenPosition - pixelRect.min;
-            Vector3 localScreenPos = new Vector3(localPos.x, localPos.y, 0);
+            // ScreenPointToRay takes the screen position as it is and applies the camera's pixel
+            // rect itself, so taps inside a camera that fills only part of the screen still land.
+            Vector3 localScreenPos = new Vector3(screenPosition.x, screenPosition.y, 0);
             Ray ray = _cam.ScreenPointToRay(localScreenPos);
             // SphereCast stops at the first collider, so an untagged object in front hides any
             // enemy behind it.
