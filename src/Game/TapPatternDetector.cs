@@ -69,8 +69,7 @@ namespace Game
 
             // ScreenPointToRay takes the screen position as it is and applies the camera's pixel
             // rect itself, so taps inside a camera that fills only part of the screen still land.
-            Vector3 localScreenPos = new Vector3(screenPosition.x, screenPosition.y, 0);
-            Ray ray = _cam.ScreenPointToRay(localScreenPos);
+            Ray ray = _cam.ScreenPointToRay(screenPosition);
             // SphereCast stops at the first collider, so an untagged object in front hides any
             // enemy behind it.
             bool spherecastHit = Physics.SphereCast(ray, tapRadius, out RaycastHit hit, tapMaxDistance);
