@@ -67,9 +67,9 @@ public class ButtonLongPress : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     {
         if (held)
         {
-            float f = (Time.time - startClick);
+            float heldTime = Time.time - startClick;
             // The share of holdTime held, so the fill reaches 1 as the long press fires.
-            icon.fillAmount = f / holdTime;
+            icon.fillAmount = heldTime / holdTime;
         }
     }
 }
