@@ -1,5 +1,5 @@
 // The host's part: builds in code the objects a scene would hold, steps frames at a fixed step and
-// feeds pointer input, so that each of the game's jobs runs from the command line.
+// feeds pointer input, so that the game's scripts run from the command line.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
